@@ -72,6 +72,22 @@ namespace DuplicateEmailFinder
 		{
 		}
 
+		/// <summary>Adds the **Duplicates** button to the Standard toolbar and the **Email Stats** item to the Tools menu.</summary>
+		/// <param name="custom">Custom add-in data.</param>
+		/// <seealso class='IDTExtensibility2' />
+		public void OnStartupComplete(ref System.Array custom)
+		{
+			CommandBars commandBars = ((Explorer)applicationObject.ActiveExplorer()).CommandBars;
+			object missing = System.Reflection.Missing.Value;
+			btnGetEMailStats = (CommandBarButton)commandBars["Standard"].Controls.Add(MsoControlType.msoControlButton, missing, missing, missing, true);
+			btnGetEMailStats.Caption = "Duplicates";
+			btnGetEMailStats.Click += new _CommandBarButtonEvents_ClickEventHandler(btnGetEMailStats_Click);
+			cmdBarControl = commandBars.ActiveMenuBar.Controls["Tools"];
+			menuButton = (CommandBarButton)((CommandBarPopup)cmdBarControl).Controls.Add(MsoControlType.msoControlButton, missing, missing, missing, true);
+			menuButton.Caption = "Email Stats";
+			menuButton.Click += new _CommandBarButtonEvents_ClickEventHandler(MenuStats_Click);
+		}
+
 		/// <summary>Responds to shutdown of Outlook as per the connection mode.</summary>
 		/// <param name="custom">Custom add-in data.</param>
 		/// <seealso class='IDTExtensibility2' />	
