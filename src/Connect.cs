@@ -77,7 +77,7 @@ namespace DuplicateEmailFinder
 		/// <seealso class='IDTExtensibility2' />
 		public void OnStartupComplete(ref System.Array custom)
 		{
-			CommandBars commandBars = ((Explorer)applicationObject.ActiveExplorer()).CommandBars;
+			CommandBars commandBars = applicationObject.ActiveExplorer().CommandBars;
 			object missing = System.Reflection.Missing.Value;
 			btnGetEMailStats = (CommandBarButton)commandBars["Standard"].Controls.Add(MsoControlType.msoControlButton, missing, missing, missing, true);
 			btnGetEMailStats.Caption = "Duplicates";
@@ -93,7 +93,7 @@ namespace DuplicateEmailFinder
 		/// <seealso class='IDTExtensibility2' />	
 		public void OnBeginShutdown(ref System.Array custom)
 		{
-			CommandBars commandBars = ((Explorer)applicationObject.ActiveExplorer()).CommandBars;
+			CommandBars commandBars = applicationObject.ActiveExplorer().CommandBars;
 			try
 			{
 				// Missing.Value fills the optional COM parameter of Delete. If the control is
